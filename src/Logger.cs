@@ -181,7 +181,7 @@ public class Log
         var hasAddedArgs = false;
         if (args != null && args.Length > 1)
         {
-            for (int i = 0, numPairs = args.Length - (args.Length % 2); i < numPairs; i += 2)
+            for (int i = 0, numPairedArgs = args.Length - (args.Length % 2); i < numPairedArgs; i += 2)
             {
                 if (hasAddedArgs)
                 {
